@@ -48,7 +48,8 @@ namespace UnityEngine
 
 		static void Load()
 		{
-			objects.RemoveAll(o => o.destroyed = !o.kept);
+			foreach (GameObject obj in objects) obj.destroyed = !obj.kept;
+			objects.RemoveAll(o => o.destroyed);
 			contacts.Clear();
 			mouseTarget = null;
 			string name = nextLevel;
