@@ -23,8 +23,9 @@ public static class Program {
 	public static void Command (string line) {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length == 0) return;
-		GameObject target = words.Length > 1 && words[0] != "wait" ? GameObject.Find(words[1]) : null;
-		if (target == null && words.Length > 1 && words[0] != "wait") {
+		bool named = words.Length > 1 && words[0] != "wait";
+		GameObject target = named ? GameObject.Find(words[1]) : null;
+		if (named && target == null) {
 			Console.WriteLine("error: no active object " + words[1]);
 			return;
 		}
