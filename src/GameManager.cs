@@ -67,14 +67,14 @@ public class GameManager : MonoBehaviour {
         };
 
         // Seeding from a new Guid gives a different sequence on every scene load.
-        System.Random a = new System.Random(Guid.NewGuid().GetHashCode());
+        System.Random random = new System.Random(Guid.NewGuid().GetHashCode());
         // The upper bound is exclusive, so levelCode is 1 to 4.
-        int levelCode = a.Next(1, 5);
+        int levelCode = random.Next(1, 5);
         labelScore.text = RecordData.Instance.score.ToString();
 
         if (levelCode == RecordData.Instance.pastLevel)
         {
-            int deltaP = a.Next(0, 3);
+            int deltaP = random.Next(0, 3);
             // This shifts the level forward by deltaP+1, which is 1 to 3 and wraps within 1..4, so
             // it never repeats the last level. For example, 4 with deltaP 0 gives 1.
             levelCode = (levelCode + deltaP) % 4 + 1;
@@ -88,9 +88,9 @@ public class GameManager : MonoBehaviour {
                 foreach (DraggedObj hole in holes)
                 {
                     hole.gameObject.SetActive(true);
-                    float w = UnityEngine.Random.Range(rangeLeft.position.x, rangeRight.position.x);
-                    float h = UnityEngine.Random.Range(rangeBottom.position.y, rangeTop.position.y);
-                    hole.transform.position = new Vector3(w, h, 0);
+                    float x = UnityEngine.Random.Range(rangeLeft.position.x, rangeRight.position.x);
+                    float y = UnityEngine.Random.Range(rangeBottom.position.y, rangeTop.position.y);
+                    hole.transform.position = new Vector3(x, y, 0);
                 }
                 action = () =>
                 {
