@@ -15,7 +15,7 @@ public class ConstantClick : MonoBehaviour {
         while (true)
         {
             // Drains 0.01 every frame, so the drain rate depends on frame rate.
-            proDegree.value -= 0.01f * 1;
+            proDegree.value -= 0.01f;
             if (Input.GetMouseButtonDown(0))
             {
                 // Each click adds 0.2, so five clicks in a row fill an empty bar, less the drain.

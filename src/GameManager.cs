@@ -134,7 +134,7 @@ public class GameManager : MonoBehaviour {
                     StartCoroutine("DelayLoadScene", -100);
                 };
                 break;
-        };
+        }
 
         RecordData.Instance.pastLevel = levelCode;
     }
@@ -170,7 +170,7 @@ public class GameManager : MonoBehaviour {
     {
         while (true)
         {
-            level2Bar.fillAmount -= 0.01f * 1;
+            level2Bar.fillAmount -= 0.01f;
             level2OtherManSymb.localScale = level2Bar.fillAmount * Vector3.one;
             if (Input.GetMouseButtonDown(0))
             {
