@@ -18,17 +18,16 @@ public class MainMenu : MonoBehaviour {
 		// reload keeps the existing score.
 		if (RecordData.Instance == null) {
 			GameObject data = new GameObject("_Data");
-			RecordData dat = data.AddComponent<RecordData>();
-			dat.score = 0;
+			data.AddComponent<RecordData>().score = 0;
 			DontDestroyOnLoad(data);
 		}
 
-		UIEventListener.Get (buttonStart).onClick = (GameObject a) => {
+		UIEventListener.Get (buttonStart).onClick = (GameObject go) => {
 			Debug.Log("Start");
 			popup.SetActive(true);
 		};
 
-		UIEventListener.Get (popupStartButton).onClick = (GameObject a) => {
+		UIEventListener.Get (popupStartButton).onClick = (GameObject go) => {
 			Application.LoadLevel("Game");
 		};
 
