@@ -17,14 +17,14 @@ public class Player : MonoBehaviour {
 	}
 
 	IEnumerator ChangeScale(Vector3 pos) {
-		float i = 1f;
+		float scale = 1f;
 		// Scale shrinks by 0.02 per step, about 50 steps, while easing toward the hole centre.
-		while(i > 0f) {
-			transform.localScale = Vector3.one * i;
+		while(scale > 0f) {
+			transform.localScale = Vector3.one * scale;
 			transform.position = Vector3.Lerp(transform.position, pos, 10f*Time.fixedDeltaTime);
 			// Set scale change & delay
 			yield return new WaitForSeconds(Time.fixedDeltaTime);
-			i -= 0.02f;
+			scale -= 0.02f;
 		}
 		GameManager.Instance.StartCoroutine("DelayLoadScene", -100);
 	}
