@@ -21,7 +21,7 @@ public class MovingBar : MonoBehaviour {
 	}
 	
 	void OnTriggerStay(Collider other) {
-		if (other.collider.name == "Area") {
+		if (other.name == "Area") {
 			// Click event listener
 			if (Input.GetMouseButtonDown (0) && hitable) {
 				Debug.Log ("YA");
@@ -38,7 +38,7 @@ public class MovingBar : MonoBehaviour {
 	}
 
 	void OnTriggerExit(Collider other) {
-		if (other.collider.name == "Area") {
+		if (other.name == "Area") {
 			hitable = true;
 		}
 	}
