@@ -38,7 +38,7 @@ public class GameManager : MonoBehaviour {
     public UILabel labelScore;
     private int currentScore;
     private int targetScore;
-    private int deltaScore = 1;
+    private int scoreStep = 1;
     public TimerAction action;
 
 	/// <summary>
@@ -233,9 +233,9 @@ public class GameManager : MonoBehaviour {
     {
         UIPopupScore.SetActive(true);
         yield return new WaitForSeconds(1f);
-        // Counts from the old score up to the new one in steps of deltaScore, then reloads Game
+        // Counts from the old score up to the new one in steps of scoreStep, then reloads Game
         // for the next round.
-        for (int i = currentScore; i <= score; i += deltaScore)
+        for (int i = currentScore; i <= score; i += scoreStep)
         {
             labelScore.text = i.ToString();
             yield return new WaitForSeconds(Time.fixedDeltaTime * 0.1f);
